@@ -1,0 +1,143 @@
+namespace Design.Control
+{
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Timers;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Management;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+using System.Windows.Media.Animation;
+using MahApps.Metro.Controls;
+using MahApps.Metro.Controls.Dialogs;
+using System.Diagnostics.Eventing.Reader;
+ 
+    
+
+    /// <summary>
+    /// Interaction logic for driverScan.xaml
+    /// </summary>
+	public partial class driverScan : UserControl
+	{
+		/// <summary>
+		/// The worker runs DoWork off the UI thread; its ProgressChanged handler runs on the UI
+		/// thread, so only that handler touches the controls.
+		/// </summary>
+		private BackgroundWorker backgroundWorker = new BackgroundWorker();
+		/// <summary>
+		/// One searcher serves both the constructor's count and DoWork's walk, so the WMI query
+		/// runs twice and the two results can differ in size.
+		/// </summary>
+		ManagementObjectSearcher objSearcher = new ManagementObjectSearcher("Select * from Win32_PnPSignedDriver");
+		/// <summary>
+		/// Static, so every driverScan instance shares it. DoWork writes it and ProgressChanged
+		/// reads it, and by then it may already hold a later device name.
+		/// </summary>
+		static string result = "";
+		static string device = "";
+		int count = 0;
+ int newcount = 0;
+		public driverScan()
+		{
+			InitializeComponent();
+			progressBar.Value = 0;
+			var obObj = objSearcher.Get();
+			backgroundWorker.WorkerReportsProgress = true;
+
+
+			backgroundWorker.ProgressChanged += new ProgressChangedEventHandler(ProgressChanged);
+			backgroundWorker.DoWork += new DoWorkEventHandler(DoWork);
+			backgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(BackgroundWorker_RunWorkerCompleted);
+			// The progress bar maximum is this first count, so it tracks DoWork's d only if the
+			// second query returns as many drivers.
+			count = obObj.Count;
+			progressBar.Maximum = count;
+			// The argument reaches DoWork as e.Argument, which DoWork never reads.
+			this.backgroundWorker.RunWorkerAsync(10000);
+		}
+
+
+		private void DoWork(object sender, DoWorkEventArgs e)
+		{
+			int d=0;
+			var obObj = objSearcher.Get();
+			foreach (ManagementObject obItem in obObj)
+			{
+				// Each driver waits 300 ms, so 100 drivers take about 30 seconds.
+				System.Threading.Thread.Sleep(300);
+				string sit = string.Format("Device='{0}',Manufacturer='{1}',DriverVersion='{2}' DriverName='{3}'  ", obItem["DeviceName"], obItem["Manufacturer"], obItem["DriverVersion"], obItem["DriverName"]);
+				device = string.Format("Device='{0}'", obItem["DeviceName"]);
+				// This takes the text between the first pair of quotes, so a DeviceName that
+				// itself holds a quote gets cut short. A null DeviceName formats as empty and
+				// gives string.Empty.
+				result = device.Split('\'')[1];
+				d++;
+				// A driver with no name waits an extra second before it reports. Both branches
+				// report the same running count d.
+				if (result == string.Empty)
+				{                  
+                    System.Threading.Thread.Sleep(1000);
+					(sender as BackgroundWorker).ReportProgress(d);
+				}
+				else
+				{
+					(sender as BackgroundWorker).ReportProgress(d);				  
+				}
+			}
+		}
+
+
+       
+		
+		
+ 
+		private void ProgressChanged(object sender, ProgressChangedEventArgs e)
+	{
+			// ProgressPercentage carries the item count d here, not a percentage, and it matches
+			// the Maximum set in the constructor.
+			progressBar.Value=e.ProgressPercentage;
+			List<scan> ts=new List<scan>();
+		// A name already in newlb is skipped, so duplicate device names are logged only once.
+		if(newlb.Items.Contains(result.ToString()))
+		{
+			
+		}
+		else
+		{
+  // Once newcount is set by the first unnamed driver, both branches are off, and nothing more is
+  // logged for the rest of the scan.
+  if (result == string.Empty && newcount == 0)
+                {
+					ts.Add(new scan {date = DateTime.Now,status = "Getting detail for new drivers "});            
+// The whole one-item list is added as a single Tasklist row, not its scan element.
+Tasklist.Items.Add(ts);
+Tasklist.Items.MoveCurrentToLast();
+                    Tasklist.ScrollIntoView(Tasklist.Items.CurrentItem);
+                    
+                    newcount++;
+                }
+                else if (newcount == 0)
+                {
+					newlb.Items.Add(result);
+ts.Add(new scan {date = DateTime.Now,status = "Scanning  " + result});
+                    Tasklist.Items.Add(ts);            
+                    Tasklist.Items.MoveCurrentToLast();
+                    Tasklist.ScrollIntoView(Tasklist.Items.CurrentItem);
+                }
+		}
+		}
+		private void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+		{
+		}
+		private void driver_Loaded(object sender, RoutedEventArgs e)
+		{
+
+		}
+	}
+ 
+}
