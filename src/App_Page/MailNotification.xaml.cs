@@ -1,5 +1,4 @@
 using Design.App_Class;
-using Design.Model;
 using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.Collections.Generic;

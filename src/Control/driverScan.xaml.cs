@@ -140,4 +140,12 @@ ts.Add(new scan {date = DateTime.Now,status = "Scanning  " + result});
 		}
 	}
  
+	/// <summary>
+	/// One row of the scan's task list.
+	/// </summary>
+	public class scan
+	{
+		public DateTime date { get; set; }
+		public string status { get; set; }
+	}
 }

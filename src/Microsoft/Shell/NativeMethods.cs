@@ -49,4 +49,11 @@ namespace Microsoft.Shell
 
         public delegate IntPtr MessageHandler(WM uMsg, IntPtr wParam, IntPtr lParam, out bool handled);
     }
+
+    /// <summary>
+    /// Window message ids, the type of MessageHandler's first parameter.
+    /// </summary>
+    internal enum WM
+    {
+    }
 }
