@@ -75,8 +75,8 @@ namespace Design.App_Class
                             InstallSource = key.GetValue("InstallSource") as string,
                             InstallDate = key.GetValue("InstallDate") as string,
                             NewC = key.GetValue("NewC") as string,
-                            NoModify = (int)key.GetValue("NoModify", 0),
-                            NoRepair = (int)key.GetValue("NoRepair", 0)
+                            NoModify = Convert.ToInt32(key.GetValue("NoModify", 0)),
+                            NoRepair = Convert.ToInt32(key.GetValue("NoRepair", 0))
                         };
 
                         #region Get Model.InstallDate
@@ -96,18 +96,15 @@ namespace Design.App_Class
                                 model.InstallDate = dt.ToLongDateString();
                                 // Drops everything up to and including the first ", " so the long
                                 // date loses its leading weekday; with no comma, IndexOf gives -1
-                                // and Remove(0, 1) cuts the first character instead.
-                                model.InstallDate = model.InstallDate.Remove(0, model.InstallDate.IndexOf(",") + 2);
+                                // and the whole date is kept.
+                                model.InstallDate = model.InstallDate.Substring(model.InstallDate.IndexOf(",") + 1).TrimStart();
                             }
                             else if (model.InstallDate.Contains("/"))
                             {
                                 DateTime dt;
-                                // The TryParse result is ignored, so an unparsable value leaves dt
-                                // at DateTime.MinValue and that date is shown rather than an empty
-                                // string.
-                                DateTime.TryParse(model.InstallDate, out dt);
-                                model.InstallDate = dt.ToLongDateString();
-                                model.InstallDate = model.InstallDate.Remove(0, model.InstallDate.IndexOf(",") + 2);
+                                // An unparsable value is shown as an empty string.
+                                model.InstallDate = DateTime.TryParse(model.InstallDate, out dt) ? dt.ToLongDateString() : "";
+                                model.InstallDate = model.InstallDate.Substring(model.InstallDate.IndexOf(",") + 1).TrimStart();
                             }
                         }
                         catch (Exception ex)
@@ -139,7 +136,7 @@ namespace Design.App_Class
                         try
                         { 
                             // An explicit WindowsInstaller=1 wins; otherwise an msiexec command
-                            // line marks the entry as MSI. When UninstallString is set but lacks
+                            // line, in any letter case, marks the entry as MSI. When UninstallString is set but lacks
                             // msiexec, QuietUninstallString is not checked and the flag stays at
                             // its default.
                             if (key.GetValue("WindowsInstaller", 0).ToString() == "1")
@@ -148,12 +145,12 @@ namespace Design.App_Class
                             }
                             else if (!string.IsNullOrEmpty(model.UninstallString))
                             {
-                                if (model.UninstallString.Contains("msiexec"))
+                                if (model.UninstallString.ToLower().Contains("msiexec"))
                                     model.WindowsInstaller = true;
                             }
                             else if (!string.IsNullOrEmpty(model.QuietUninstallString))
                             {
-                                if (model.QuietUninstallString.Contains("msiexec"))
+                                if (model.QuietUninstallString.ToLower().Contains("msiexec"))
                                     model.WindowsInstaller = true;
                             }
                             else
@@ -221,8 +218,8 @@ namespace Design.App_Class
             string[] keyNames = regKey.GetSubKeyNames();
 
 
-            // No per-key try here, so an exception from opening a subkey or from the
-            // NoModify/NoRepair casts ends the whole call.
+            // No per-key try here, so an exception from opening a subkey ends the whole call;
+            // NoModify and NoRepair are read whether stored as a DWORD or as a string.
             foreach (var keyName in keyNames)
             {
                 using (RegistryKey key = regKey.OpenSubKey(keyName))
@@ -252,8 +249,8 @@ namespace Design.App_Class
                         InstallSource = key.GetValue("InstallSource") as string,
                         InstallDate = key.GetValue("InstallDate") as string,
                         NewC = key.GetValue("NewC") as string,
-                        NoModify = (int)key.GetValue("NoModify", 0),
-                        NoRepair = (int)key.GetValue("NoRepair", 0)
+                        NoModify = Convert.ToInt32(key.GetValue("NoModify", 0)),
+                        NoRepair = Convert.ToInt32(key.GetValue("NoRepair", 0))
                     };
 
                     #region Get Model.InstallDate
@@ -268,14 +265,13 @@ namespace Design.App_Class
                                 );
 
                             model.InstallDate = dt.ToLongDateString();
-                            model.InstallDate = model.InstallDate.Remove(0, model.InstallDate.IndexOf(",") + 2);
+                            model.InstallDate = model.InstallDate.Substring(model.InstallDate.IndexOf(",") + 1).TrimStart();
                         }
                         else if (model.InstallDate.Contains("/"))
                         {
                             DateTime dt;
-                            DateTime.TryParse(model.InstallDate, out dt);
-                            model.InstallDate = dt.ToLongDateString();
-                            model.InstallDate = model.InstallDate.Remove(0, model.InstallDate.IndexOf(",") + 2);
+                            model.InstallDate = DateTime.TryParse(model.InstallDate, out dt) ? dt.ToLongDateString() : "";
+                            model.InstallDate = model.InstallDate.Substring(model.InstallDate.IndexOf(",") + 1).TrimStart();
                         }
                     }
                     catch (Exception ex)
@@ -306,12 +302,12 @@ namespace Design.App_Class
                     }
                     else if (!string.IsNullOrEmpty(model.UninstallString))
                     {
-                        if (model.UninstallString.Contains("msiexec"))
+                        if (model.UninstallString.ToLower().Contains("msiexec"))
                             model.WindowsInstaller = true;
                     }
                     else if (!string.IsNullOrEmpty(model.QuietUninstallString))
                     {
-                        if (model.QuietUninstallString.Contains("msiexec"))
+                        if (model.QuietUninstallString.ToLower().Contains("msiexec"))
                             model.WindowsInstaller = true;
                     }
                     else
@@ -348,26 +344,39 @@ namespace Design.App_Class
             if (string.IsNullOrEmpty(uninstallString))
                 return false;
 
+            int exitCode;
             try
             {
                 // For MSI entries the leading executable word is dropped and the rest is passed to
-                // msiexec.exe. With no space in the string, IndexOf gives -1 and the whole string
-                // becomes the arguments.
+                // msiexec.exe, its install or repair switch /I turned into the uninstall switch /X.
+                // With no space in the string, IndexOf gives -1 and the whole string becomes the
+                // arguments.
                 if (entity.WindowsInstaller)
                 {
                     //因為是利用 msiexec.exe 來進行程式的解除安裝, 所以只需要 "/X 9CADAE59-2367-4EE3-A030-53166EC5447D" 這後面的東西
                     string msiParams = uninstallString.Substring(uninstallString.IndexOf(' ') + 1);
-                    var apkInstaller = Process.Start("msiexec.exe", msiParams);
-                    // Blocks the calling thread until the uninstaller exits, so a UI caller
-                    // freezes for that time.
-                    apkInstaller.WaitForExit();
+                    if (msiParams.StartsWith("/I", StringComparison.OrdinalIgnoreCase))
+                        msiParams = "/X" + msiParams.Substring(2);
+                    using (var apkInstaller = Process.Start("msiexec.exe", msiParams))
+                    {
+                        // Blocks the calling thread until the uninstaller exits, so a UI caller
+                        // freezes for that time.
+                        apkInstaller.WaitForExit();
+                        exitCode = apkInstaller.ExitCode;
+                    }
                 }
                 else
                 {
-                    // The full command line goes in as the file name, so a string with arguments
-                    // or an unquoted path with spaces cannot be started and ends in the catch.
-                    var apkInstaller = Process.Start(uninstallString);
-                    apkInstaller.WaitForExit();
+                    // A quoted path, or else a path up to ".exe ", is the file to start; the rest
+                    // of the command line is its arguments.
+                    int quote = uninstallString.StartsWith("\"") ? uninstallString.IndexOf('"', 1) : -1;
+                    int exe = uninstallString.IndexOf(".exe ", StringComparison.OrdinalIgnoreCase);
+                    int split = quote > 0 ? quote + 1 : exe > 0 ? exe + 4 : uninstallString.Length;
+                    using (var apkInstaller = Process.Start(uninstallString.Substring(0, split).Trim('"'), uninstallString.Substring(split).Trim()))
+                    {
+                        apkInstaller.WaitForExit();
+                        exitCode = apkInstaller.ExitCode;
+                    }
                 }
             }
             catch (Exception ex)
@@ -376,8 +385,9 @@ namespace Design.App_Class
                 return false;
             }
 
-            // True means only that the process started and exited; its exit code is not checked.
-            return true;
+            // A cancelled or failed uninstaller exits with a nonzero code; 3010 is Windows
+            // Installer's "removed, restart required".
+            return exitCode == 0 || exitCode == 3010;
         }
     }
 
