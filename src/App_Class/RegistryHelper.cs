@@ -93,25 +93,25 @@ namespace Design.App_Class
         {
             // GetRegistryHive returns null for an unlisted type, which throws here. A missing
             // subkey gives null, and so does a value that is not a string.
-            var subKeyRegister = GetRegistryHive(registryType).OpenSubKey(subKey);
-
-            return (subKeyRegister == null) ? null : subKeyRegister.GetValue(keyName) as string;
+            using (var subKeyRegister = GetRegistryHive(registryType).OpenSubKey(subKey))
+                return (subKeyRegister == null) ? null : subKeyRegister.GetValue(keyName) as string;
         }
 
         public static bool WriteValue(RegistryType registryType, string subKey, string keyName, string value)
         {
             // The key is opened writable and created when absent, so a first write builds the
-            // path. The opened key is never disposed.
-            var subKeyRegister = GetRegistryHive(registryType).OpenSubKey(subKey, true);
-
-            if (subKeyRegister == null)
-            {
-                subKeyRegister = GetRegistryHive(registryType).CreateSubKey(subKey);
-            }
-
+            // path. A key that can't be opened or created, as without the rights, gives false.
             try
             {
-                subKeyRegister.SetValue(keyName, value);
+                var subKeyRegister = GetRegistryHive(registryType).OpenSubKey(subKey, true);
+
+                if (subKeyRegister == null)
+                {
+                    subKeyRegister = GetRegistryHive(registryType).CreateSubKey(subKey);
+                }
+
+                using (subKeyRegister)
+                    subKeyRegister.SetValue(keyName, value);
                 return true;
             }
             catch (Exception)
@@ -139,6 +139,10 @@ namespace Design.App_Class
             catch (Exception)
             {
                 return false;
+            }
+            finally
+            {
+                subKeyRegister.Close();
             }
         }
 
@@ -176,6 +180,7 @@ namespace Design.App_Class
                 }
                      
             }
+            subKeyRegister.Close();
             return keyValueList;
         }
 
@@ -209,6 +214,7 @@ namespace Design.App_Class
                // methods.
                subKeyList.Add( subKey + @"\" + subKeyName);
             }
+            subKeyRegister.Close();
             return subKeyList;
         }
 

@@ -16,6 +16,7 @@ public class RegistryHelperTests
             Assert.True(RegistryHelper.WriteValue(User, Key, "Name", "Value"));
             Assert.True(RegistryHelper.WriteValue(User, Key, "MRUListEx", "last"));
             Assert.True(RegistryHelper.WriteValue(User, Key + @"\child", "Other", "x"));
+            Assert.False(RegistryHelper.WriteValue(User, Key + @"\" + new string('k', 300), "Name", "Value"));
 
             Assert.Equal("Value", RegistryHelper.ReadValue(User, Key, "Name"));
             Assert.Equal(new List<List<string>> { new List<string> { "Name", "Value" } }, RegistryHelper.ReadAllKeyValues(User, Key));
