@@ -35,8 +35,8 @@ using System.Diagnostics.Eventing.Reader;
 		/// </summary>
 		ManagementObjectSearcher objSearcher = new ManagementObjectSearcher("Select * from Win32_PnPSignedDriver");
 		/// <summary>
-		/// Static, so every driverScan instance shares it. DoWork writes it and ProgressChanged
-		/// reads it, and by then it may already hold a later device name.
+		/// Static, so every driverScan instance shares it. DoWork writes it and hands each value
+		/// on with its progress report, so ProgressChanged reads the name that was reported.
 		/// </summary>
 		static string result = "";
 		static string device = "";
@@ -82,11 +82,11 @@ using System.Diagnostics.Eventing.Reader;
 				if (result == string.Empty)
 				{                  
                     System.Threading.Thread.Sleep(1000);
-					(sender as BackgroundWorker).ReportProgress(d);
+					(sender as BackgroundWorker).ReportProgress(d, result);
 				}
 				else
 				{
-					(sender as BackgroundWorker).ReportProgress(d);				  
+					(sender as BackgroundWorker).ReportProgress(d, result);				  
 				}
 			}
 		}
@@ -101,6 +101,7 @@ using System.Diagnostics.Eventing.Reader;
 			// ProgressPercentage carries the item count d here, not a percentage, and it matches
 			// the Maximum set in the constructor.
 			progressBar.Value=e.ProgressPercentage;
+			string result = (string)e.UserState;
 			List<scan> ts=new List<scan>();
 		// A name already in newlb is skipped, so duplicate device names are logged only once.
 		if(newlb.Items.Contains(result.ToString()))
@@ -114,8 +115,7 @@ using System.Diagnostics.Eventing.Reader;
   if (result == string.Empty && newcount == 0)
                 {
 					ts.Add(new scan {date = DateTime.Now,status = "Getting detail for new drivers "});            
-// The whole one-item list is added as a single Tasklist row, not its scan element.
-Tasklist.Items.Add(ts);
+Tasklist.Items.Add(ts[0]);
 Tasklist.Items.MoveCurrentToLast();
                     Tasklist.ScrollIntoView(Tasklist.Items.CurrentItem);
                     
@@ -125,7 +125,7 @@ Tasklist.Items.MoveCurrentToLast();
                 {
 					newlb.Items.Add(result);
 ts.Add(new scan {date = DateTime.Now,status = "Scanning  " + result});
-                    Tasklist.Items.Add(ts);            
+                    Tasklist.Items.Add(ts[0]);            
                     Tasklist.Items.MoveCurrentToLast();
                     Tasklist.ScrollIntoView(Tasklist.Items.CurrentItem);
                 }
