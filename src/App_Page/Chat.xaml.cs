@@ -31,6 +31,7 @@ namespace Design.App_Page
         /// </summary>
         string _name, _emailID, _contactNumber, _message, _agentConnectionID, _agentName, _logID = null;
         IHubProxy proxy;
+        HubConnection _connection;
         DispatcherTimer connectionTimer;
         bool _isconnectedToAgent = false;
         /// <summary>
@@ -109,12 +110,24 @@ namespace Design.App_Page
 
             try
             {
+                // One-second ticks against tik = 60 give roughly a minute: 60 ticks decrement to
+                // zero, the 61st triggers the fallback. The timer starts first, so a failed lookup
+                // or hub setup still ends in the offline request.
+                connectionTimer = new DispatcherTimer();
+                connectionTimer.Interval = new TimeSpan(0, 0, 0, 1);
+                connectionTimer.Tick += connectionTimer_Tick;
+                connectionTimer.Start();
+                tik = 60;
+
                 WebClient wc = new WebClient();
-                // The full response body is sent as the connection query string below, so the hub
-                // receives it with every request.
+                // The full response body is sent, escaped, as the connection query string below,
+                // so the hub receives it with every request.
                 string ipinfo = wc.DownloadString("http://ipinfo.io");
 
-                HubConnection _connection = new HubConnection("http://chat.helpdesk.example/ ", "ChatQS=" + ipinfo);
+                // A connection left from an earlier request is stopped before the new one.
+                if (_connection != null)
+                    _connection.Dispose();
+                _connection = new HubConnection("http://chat.helpdesk.example/ ", "ChatQS=" + Uri.EscapeDataString(ipinfo));
                 proxy = _connection.CreateHubProxy("externalChatHub");
 
                 // Handlers are registered before Start so no server callback arriving right after
@@ -131,6 +144,7 @@ namespace Design.App_Page
                 {
                     if (task.IsFaulted)
                     {
+                        DataAccessLayer.ErrorLogger(task.Exception.GetBaseException());
                     }
                     else
                     {
@@ -139,14 +153,6 @@ namespace Design.App_Page
 
                     }
                 });
-
-                // One-second ticks against tik = 60 give roughly a minute: 60 ticks decrement to
-                // zero, the 61st triggers the fallback.
-                connectionTimer = new DispatcherTimer();
-                connectionTimer.Interval = new TimeSpan(0, 0, 0, 1);
-                connectionTimer.Tick += connectionTimer_Tick;
-                connectionTimer.Start();
-                tik = 60;
             }
             catch (Exception ex)
             {
@@ -347,6 +353,12 @@ namespace Design.App_Page
             // Hooked to the whole window so any key press counts as typing while the chat panel is
             // visible.
             this.KeyDown += new System.Windows.Input.KeyEventHandler(chatwindow_KeyDown);
+        }
+
+        private void MetroWindow_Closed(object sender, EventArgs e)
+        {
+            if (_connection != null)
+                _connection.Dispose();
         }
     }
 }
