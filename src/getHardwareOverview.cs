@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows;
 using System.Windows.Controls;
+using Design.App_Class;
 
 namespace Design
 {
@@ -53,8 +54,9 @@ namespace Design
             lbl_directoryName.Content = Environment.SystemDirectory;
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                DataAccessLayer.ErrorLogger(ex);
             }
         }
 

@@ -86,12 +86,14 @@ namespace Design
         {
             // Only the first processor key is read; the result is null when the key or the
             // ProcessorNameString value is missing.
-            Microsoft.Win32.RegistryKey processor_name = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Hardware\Description\System\CentralProcessor\0", Microsoft.Win32.RegistryKeyPermissionCheck.ReadSubTree);
-            if (processor_name != null)
+            using (Microsoft.Win32.RegistryKey processor_name = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Hardware\Description\System\CentralProcessor\0", Microsoft.Win32.RegistryKeyPermissionCheck.ReadSubTree))
             {
-                if (processor_name.GetValue("ProcessorNameString") != null)
+                if (processor_name != null)
                 {
-                    return processor_name.GetValue("ProcessorNameString").ToString();
+                    if (processor_name.GetValue("ProcessorNameString") != null)
+                    {
+                        return processor_name.GetValue("ProcessorNameString").ToString();
+                    }
                 }
             }
             return null;

@@ -160,8 +160,8 @@ using Design.App_Class;
 					{
 						if ((_data.Value != null) && (_data.Value.ToString() != ""))
 						{
-							// An account with no Name throws, and the empty catch below hides it,
-							// leaving the grid unbound.
+							// An account with no Name throws, and the catch below logs it, leaving
+							// the grid unbound.
 							collection.Add(new UserAccount { Group = queryObj["Name"].ToString(), Name = _data.Name, Value = _data.Value.ToString() });
 						}
 					}
@@ -172,8 +172,10 @@ using Design.App_Class;
 				grdUserAccount.DataContext = cv;
 
 			}
-			catch
-			{    }
+			catch (Exception ex)
+			{
+				DataAccessLayer.ErrorLogger(ex);
+			}
 			return list;
 		}
 	}
