@@ -57,7 +57,7 @@ namespace Design
                     }
                     IsEnabled = true;
                     if (!registered)
-                        new reminder("").Show();
+                        new reminder("") { Owner = this }.Show();
                 });
             }).Show();
         }

@@ -20,6 +20,7 @@ namespace Design.App_Page
     public partial class Loading : Window
     {
         public Action loadworker { get; set; }
+        Task loadTask;
 
         public Loading(Action someworker)
         {
@@ -35,7 +36,9 @@ namespace Design.App_Page
 
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            Close();
+            // While the load action still runs, its task closes the window when it ends.
+            if (loadTask == null || loadTask.IsCompleted)
+                Close();
         }
 
         private void worker_DoWork(object sender, DoWorkEventArgs e)
@@ -67,7 +70,8 @@ namespace Design.App_Page
         }
         private void MetroWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            Task.Factory.StartNew(loadworker).ContinueWith(t =>
+            loadTask = Task.Factory.StartNew(loadworker);
+            loadTask.ContinueWith(t =>
             {
                 Close();
             }, TaskScheduler.FromCurrentSynchronizationContext());

@@ -84,6 +84,7 @@ namespace Design.App_Page
         private void onehour_Click(object sender, RoutedEventArgs e)
         {
             Thread thr = new Thread(show);
+            thr.IsBackground = true;
             object count = 60;
             thr.Start((object)count);
             this.Hide();
@@ -92,6 +93,7 @@ namespace Design.App_Page
         private void twohour_Click(object sender, RoutedEventArgs e)
         {
             Thread thr = new Thread(show);
+            thr.IsBackground = true;
             object count = 120;
             thr.Start((object)count);
             this.Hide();
@@ -100,6 +102,7 @@ namespace Design.App_Page
         private void twelvehour_Click(object sender, RoutedEventArgs e)
         {
             Thread thr = new Thread(show);
+            thr.IsBackground = true;
             object count = 720;
             thr.Start((object)count);
             this.Hide();
@@ -108,6 +111,7 @@ namespace Design.App_Page
         private void twentyfourhour_Click(object sender, RoutedEventArgs e)
         {
             Thread thr = new Thread(show);
+            thr.IsBackground = true;
             object count = 1440;
             thr.Start((object)count);
             this.Hide();
