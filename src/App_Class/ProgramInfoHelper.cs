@@ -136,9 +136,9 @@ namespace Design.App_Class
                         try
                         { 
                             // An explicit WindowsInstaller=1 wins; otherwise an msiexec command
-                            // line, in any letter case, marks the entry as MSI. When UninstallString is set but lacks
-                            // msiexec, QuietUninstallString is not checked and the flag stays at
-                            // its default.
+                            // line, in any letter case, marks the entry as MSI. When UninstallString
+                            // is set but lacks msiexec, QuietUninstallString is not checked and the
+                            // flag stays at its default.
                             if (key.GetValue("WindowsInstaller", 0).ToString() == "1")
                             {
                                 model.WindowsInstaller = true;
