@@ -18,8 +18,7 @@ namespace Design
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             HardwareInfo hinfo = new HardwareInfo();
-            List<HardwareInfo> li = new List<HardwareInfo>();
-            li = hinfo.GetVideoCard();
+            List<HardwareInfo> li = hinfo.GetVideoCard();
             // Each entry overwrites the same labels, so with several cards only the last one stays
             // on screen; an empty list leaves every field blank.
             foreach (var item in li)

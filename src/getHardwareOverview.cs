@@ -32,8 +32,7 @@ namespace Design
             try
             {
             HardwareInfo hardwareInfo = new HardwareInfo();
-            List<HardwareInfo> OSInfo = new List<HardwareInfo>();
-            OSInfo = hardwareInfo.getOperatingSystemInfo();
+            List<HardwareInfo> OSInfo = hardwareInfo.getOperatingSystemInfo();
             
                
 

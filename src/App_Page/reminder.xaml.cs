@@ -86,7 +86,7 @@ namespace Design.App_Page
             Thread thr = new Thread(show);
             thr.IsBackground = true;
             object count = 60;
-            thr.Start((object)count);
+            thr.Start(count);
             this.Hide();
         }
 
@@ -95,7 +95,7 @@ namespace Design.App_Page
             Thread thr = new Thread(show);
             thr.IsBackground = true;
             object count = 120;
-            thr.Start((object)count);
+            thr.Start(count);
             this.Hide();
         }
 
@@ -104,7 +104,7 @@ namespace Design.App_Page
             Thread thr = new Thread(show);
             thr.IsBackground = true;
             object count = 720;
-            thr.Start((object)count);
+            thr.Start(count);
             this.Hide();
         }
 
@@ -113,7 +113,7 @@ namespace Design.App_Page
             Thread thr = new Thread(show);
             thr.IsBackground = true;
             object count = 1440;
-            thr.Start((object)count);
+            thr.Start(count);
             this.Hide();
         }
 

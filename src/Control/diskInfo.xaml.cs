@@ -25,7 +25,6 @@ namespace Design.Control
         }
         public void getdata(string key)
         {
-            List<UserAccount> acc = new List<UserAccount>();
             ObservableCollection<UserAccount> users1 = new ObservableCollection<UserAccount>();
             
             ManagementObjectSearcher obj_search = new ManagementObjectSearcher("select * from " + key);

@@ -70,7 +70,6 @@ using System.Diagnostics.Eventing.Reader;
 			{
 				// Each driver waits 300 ms, so 100 drivers take about 30 seconds.
 				System.Threading.Thread.Sleep(300);
-				string sit = string.Format("Device='{0}',Manufacturer='{1}',DriverVersion='{2}' DriverName='{3}'  ", obItem["DeviceName"], obItem["Manufacturer"], obItem["DriverVersion"], obItem["DriverName"]);
 				device = string.Format("Device='{0}'", obItem["DeviceName"]);
 				// This takes the text between the first pair of quotes, so a DeviceName that
 				// itself holds a quote gets cut short. A null DeviceName formats as empty and
@@ -104,7 +103,7 @@ using System.Diagnostics.Eventing.Reader;
 			string result = (string)e.UserState;
 			List<scan> ts=new List<scan>();
 		// A name already in newlb is skipped, so duplicate device names are logged only once.
-		if(newlb.Items.Contains(result.ToString()))
+		if(newlb.Items.Contains(result))
 		{
 			
 		}

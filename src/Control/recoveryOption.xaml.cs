@@ -30,7 +30,6 @@ using Design.App_Class;
 		/// </summary>
 		public void getdata(string key)
 		{
-			List<UserAccount> list = new List<UserAccount>();
 			ObservableCollection<UserAccount> collection = new ObservableCollection<UserAccount>();
 			ManagementObjectSearcher searcher = new ManagementObjectSearcher("select * from " + key);
 			try

@@ -23,8 +23,7 @@ using Design.App_Class;
 		{
 			InitializeComponent();
 			InfoList il = new InfoList();
-			List<InfoList> s = new List<InfoList>();
-			s = il.getinfo();
+			List<InfoList> s = il.getinfo();
 			// getinfo returns exactly one item, so these fields are set once.
 			foreach (var x in s)
 			{
@@ -56,9 +55,7 @@ using Design.App_Class;
 		/// </summary>
 		public static string Sizeingb(Int64 str)
 		{
-			string c = "";
-
-			c = Convert.ToString(Math.Round(Convert.ToDouble(str) / 1048576));
+			string c = Convert.ToString(Math.Round(Convert.ToDouble(str) / 1048576));
 			double s = Convert.ToDouble(c) / 1024;
 			return Math.Round(s) + " GB";
 		}
@@ -76,12 +73,6 @@ using Design.App_Class;
 				os = Convert.ToString(Environment.OSVersion) + "  32 Bit Operating System";
 			}
   DriveInfo[] drives = DriveInfo.GetDrives();
-			 
-		 
-		
-  
-			 // The drive list is read again here, and this second read is the one the loop walks.
-			 drives = DriveInfo.GetDrives();
         foreach (DriveInfo drive in drives)
         {
             // Drives that are not ready, such as an empty optical drive, throw on VolumeLabel and
@@ -143,9 +134,9 @@ using Design.App_Class;
 		public userAccount()
 		{
 			InitializeComponent();
-			// The grid is filled through its DataContext inside getdata. The returned list is
-			// always empty.
-			List<UserAccount> someottherName = getdata("Win32_Account");
+			// The grid is filled through its DataContext inside getdata, and the list it returns
+			// is always empty.
+			getdata("Win32_Account");
 		}
 		public List<UserAccount> getdata(string key)
 		{

@@ -43,7 +43,7 @@ namespace Microsoft.Shell
             finally
             {
                 // Runs on every path; when the call failed, argv is still IntPtr.Zero.
-                IntPtr p = _LocalFree(argv);
+                _LocalFree(argv);
             }
         }
 
