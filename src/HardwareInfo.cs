@@ -27,7 +27,7 @@ namespace Design
             // Video data gathered here only feeds Video_Name of the returned entry; the other
             // video fields stay unset.
             ManagementObjectSearcher myOperativeSystemObject = new ManagementObjectSearcher("select * from Win32_OperatingSystem");
-            ManagementObjectSearcher myVidedoObject = new ManagementObjectSearcher("select * from Win32_VideoController");
+            ManagementObjectSearcher myVideoObject = new ManagementObjectSearcher("select * from Win32_VideoController");
             string name = "";
             string architecture = "";
             string version = "";
@@ -60,7 +60,7 @@ namespace Design
             }
             // With several video controllers, each pass overwrites the values, so the last
             // controller returned is the one kept.
-            foreach (ManagementObject obj in myVidedoObject.Get())
+            foreach (ManagementObject obj in myVideoObject.Get())
             {
                 // Convert.ToString turns a null property into an empty string instead of throwing.
                 videoName = Convert.ToString(obj["Name"]);

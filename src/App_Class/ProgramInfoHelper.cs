@@ -107,7 +107,7 @@ namespace Design.App_Class
                                 model.InstallDate = model.InstallDate.Substring(model.InstallDate.IndexOf(",") + 1).TrimStart();
                             }
                         }
-                        catch (Exception ex)
+                        catch (Exception)
                         {
                             model.InstallDate = "";
                         }
@@ -125,7 +125,7 @@ namespace Design.App_Class
                             model.EstimatedSize = string.Format("{0:N2}", (Convert.ToDouble(key.GetValue("EstimatedSize", 0)) / 1024))  +" MB";
 
                         }
-                        catch (Exception ex)
+                        catch (Exception)
                         {
                             model.SystemComponent = false;
                             model.EstimatedSize = "";
@@ -172,7 +172,7 @@ namespace Design.App_Class
                         #endregion
                     }
                 }
-                catch (System.Exception ex)
+                catch (System.Exception)
                 {
 
                 }
@@ -274,7 +274,7 @@ namespace Design.App_Class
                             model.InstallDate = model.InstallDate.Substring(model.InstallDate.IndexOf(",") + 1).TrimStart();
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         model.InstallDate = "";
                     }
@@ -289,7 +289,7 @@ namespace Design.App_Class
                         model.EstimatedSize = string.Format("{0:N2}", (Convert.ToDouble(key.GetValue("EstimatedSize", 0)) / 1024)) + " MB";
 
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         model.SystemComponent = false;
                         model.EstimatedSize = "";
@@ -357,12 +357,12 @@ namespace Design.App_Class
                     string msiParams = uninstallString.Substring(uninstallString.IndexOf(' ') + 1);
                     if (msiParams.StartsWith("/I", StringComparison.OrdinalIgnoreCase))
                         msiParams = "/X" + msiParams.Substring(2);
-                    using (var apkInstaller = Process.Start("msiexec.exe", msiParams))
+                    using (var uninstaller = Process.Start("msiexec.exe", msiParams))
                     {
                         // Blocks the calling thread until the uninstaller exits, so a UI caller
                         // freezes for that time.
-                        apkInstaller.WaitForExit();
-                        exitCode = apkInstaller.ExitCode;
+                        uninstaller.WaitForExit();
+                        exitCode = uninstaller.ExitCode;
                     }
                 }
                 else
@@ -372,10 +372,10 @@ namespace Design.App_Class
                     int quote = uninstallString.StartsWith("\"") ? uninstallString.IndexOf('"', 1) : -1;
                     int exe = uninstallString.IndexOf(".exe ", StringComparison.OrdinalIgnoreCase);
                     int split = quote > 0 ? quote + 1 : exe > 0 ? exe + 4 : uninstallString.Length;
-                    using (var apkInstaller = Process.Start(uninstallString.Substring(0, split).Trim('"'), uninstallString.Substring(split).Trim()))
+                    using (var uninstaller = Process.Start(uninstallString.Substring(0, split).Trim('"'), uninstallString.Substring(split).Trim()))
                     {
-                        apkInstaller.WaitForExit();
-                        exitCode = apkInstaller.ExitCode;
+                        uninstaller.WaitForExit();
+                        exitCode = uninstaller.ExitCode;
                     }
                 }
             }

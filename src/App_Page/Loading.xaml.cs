@@ -22,10 +22,10 @@ namespace Design.App_Page
         public Action loadworker { get; set; }
         Task loadTask;
 
-        public Loading(Action someworker)
+        public Loading(Action worker)
         {
             InitializeComponent();
-            loadworker = someworker;
+            loadworker = worker;
             BackgroundWorker backgroundWorker = new BackgroundWorker();
             backgroundWorker.WorkerReportsProgress = true;
             backgroundWorker.DoWork += worker_DoWork;

@@ -25,7 +25,7 @@ namespace Design.Control
         }
         public void getdata(string key)
         {
-            ObservableCollection<UserAccount> users1 = new ObservableCollection<UserAccount>();
+            ObservableCollection<UserAccount> collection = new ObservableCollection<UserAccount>();
             
             ManagementObjectSearcher obj_search = new ManagementObjectSearcher("select * from " + key);
            
@@ -38,7 +38,7 @@ namespace Design.Control
                     {
                         if (data.Value != null && data.Value.ToString() != "")
                         {
-                            users1.Add(new UserAccount
+                            collection.Add(new UserAccount
                             {
                                 Group = queryObj["Name"].ToString(),
                                 Name = data.Name,
@@ -47,7 +47,7 @@ namespace Design.Control
                         }
                     }
                 }
-                ICollectionView viw = CollectionViewSource.GetDefaultView(users1);
+                ICollectionView viw = CollectionViewSource.GetDefaultView(collection);
                 viw.GroupDescriptions.Add(new PropertyGroupDescription("Group"));
                 grdUserAccount.DataContext = viw;
             }

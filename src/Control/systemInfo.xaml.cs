@@ -53,9 +53,9 @@ using Design.App_Class;
 		/// Bytes are first rounded to whole MiB, then to whole GiB. For example, 500107862016 bytes
 		/// gives 476940 MiB, which is 465.76, shown as "466 GB".
 		/// </summary>
-		public static string Sizeingb(Int64 str)
+		public static string Sizeingb(Int64 bytes)
 		{
-			string c = Convert.ToString(Math.Round(Convert.ToDouble(str) / 1048576));
+			string c = Convert.ToString(Math.Round(Convert.ToDouble(bytes) / 1048576));
 			double s = Convert.ToDouble(c) / 1024;
 			return Math.Round(s) + " GB";
 		}
@@ -63,7 +63,7 @@ using Design.App_Class;
 		{
 			string os = "";
 			StringBuilder result = new StringBuilder(string.Empty);
-			List<InfoList> test = new List<InfoList>();
+			List<InfoList> list = new List<InfoList>();
 			if (Environment.Is64BitOperatingSystem)
 			{
 				os = Convert.ToString(Environment.OSVersion) + "  64 Bit Operating System";
@@ -91,7 +91,7 @@ using Design.App_Class;
         } 
 			// Only the drive text is filled in. The driveVolumeLabel, driveType and size fields
 			// stay null.
-			test.Add(new InfoList
+			list.Add(new InfoList
 			{
 				operatingSystem = os,
 				processCount = Environment.ProcessorCount,
@@ -102,7 +102,7 @@ using Design.App_Class;
 				 
 				 
 			});
-			 return test;
+			 return list;
 		}
 
 	}
